@@ -453,10 +453,13 @@ public class LevelComplete : MonoBehaviour
 
     public void OnTweeterShareClick()
     {
+        Application.OpenURL("https://twitter.com/intent/tweet?text=" + System.Uri.EscapeDataString(AdsManager.Instance.shareMessage));
+        PlayerPrefs.SetInt("SharedTwitter", 1);
     }
 
     public void OnWhatsappShareClick()
     {
+        Application.OpenURL("whatsapp://send?text=" + System.Uri.EscapeDataString(AdsManager.Instance.shareMessage));
     }
 
     public void AnimateUnlockAllVehicles()
