@@ -44,12 +44,12 @@ public static class Host
     /// </summary>
     public static void Command(string line)
     {
-        string[] words = line.Split(' ', '.');
-        if (words[0] == "pref")
+        string[] words = line.Split(' ', 2);
+        if (words[0] == "pref" && words.Length == 2)
         {
             Console.WriteLine(words[1] + " = " + PlayerPrefs.GetString(words[1], "(not saved)"));
         }
-        else if (words[0] == "vehicle")
+        else if (words[0] == "vehicle" && words.Length == 2)
         {
             // The vehicle selector's part: names the vehicle, then enables the panel again.
             GameObject panel = GameObject.Find("PurchaseChecr");
@@ -62,13 +62,18 @@ public static class Host
             panel.SetActive(false);
             panel.SetActive(true);
         }
-        else if (line != string.Empty && GameObject.Find(words[0]) == null)
+        else if (line != string.Empty)
         {
-            Console.WriteLine("no " + words[0] + " in scene " + SceneManager.GetActiveScene().name);
-        }
-        else if (line != string.Empty && (words.Length < 2 || !GameObject.Find(words[0]).SendMessage(words[1])))
-        {
-            Console.WriteLine("no handler " + line);
+            words = line.Split('.', 2);
+            GameObject target = GameObject.Find(words[0]);
+            if (target == null)
+            {
+                Console.WriteLine("no " + words[0] + " in scene " + SceneManager.GetActiveScene().name);
+            }
+            else if (words.Length < 2 || !target.SendMessage(words[1]))
+            {
+                Console.WriteLine("no handler " + line);
+            }
         }
     }
 

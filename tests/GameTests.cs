@@ -57,14 +57,14 @@ public class GameTests
     }
 
     [Theory]
-    [InlineData(0, 0, "100 Cash Added Successfully")]
+    [InlineData(null, 0, "100 Cash Added Successfully")]
     [InlineData(1, 3, "400 Cash Added Successfully")]
     [InlineData(2, 3, "100 Cash Added Successfully")]
-    public void DailyBonusPaysByStreakDay(int daysAgo, int savedDay, string toast)
+    public void DailyBonusPaysByStreakDay(int? daysAgo, int savedDay, string toast)
     {
-        if (daysAgo > 0)
+        if (daysAgo != null)
         {
-            PlayerPrefs.SetString("DailyBonusDate", DateTime.Today.AddDays(-daysAgo).ToString("yyyy-MM-dd"));
+            PlayerPrefs.SetString("DailyBonusDate", DateTime.Today.AddDays(-daysAgo.Value).ToString("yyyy-MM-dd"));
             PlayerPrefs.SetInt("DailyBonusDay", savedDay);
         }
         Assert.Contains(toast, Run("Menu.ClaimButtonClick"));
