@@ -506,6 +506,7 @@ public class LevelComplete : MonoBehaviour
     public void pauseRetry()
     {
         Time.timeScale = 1f;
+        ResetVars();
         UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 

@@ -231,8 +231,10 @@ public class GameTests
         Run("Menu.OnPlayClick", "LevelComplete.OnPauseClick", "LevelComplete.pauseClose");
         Assert.Equal(1, Time.timeScale);
         Assert.False(Shown("pausePage"));
+        EnterStartStunts.startedstunts = true;
         Assert.Equal(2, Count(Run("Menu.OnPlayClick", "LevelComplete.OnPauseClick", "LevelComplete.pauseRetry"), "scene URGameBus"));
         Assert.Equal(1, Time.timeScale);
+        Assert.False(EnterStartStunts.startedstunts);
         Assert.Equal(2, Count(Run("Menu.OnPlayClick", "LevelComplete.OnPauseClick", "LevelComplete.OnHomeClick"), "scene Menu"));
         Assert.Equal(1, Time.timeScale);
     }
