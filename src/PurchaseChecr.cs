@@ -49,8 +49,7 @@ public class PurchaseChecr : MonoBehaviour
     /// </summary>
     void CheckLock()
     {
-        bool bo = GameManager.IsVUnLocked(vname);
-        if (bo)
+        if (GameManager.IsVUnLocked(vname))
         {
             Lockset.SetActive(false);
             // C18, C2, C12 and C5 each need their own PlayerPrefs task flag to be nonzero before
