@@ -67,7 +67,7 @@ public class LevelComplete : MonoBehaviour
     GameObject bgmusic;
 
     public static GameObject playercarsounds;
-    bool _isplayeed = false;
+    bool _isplayed = false;
 
     public Sprite citythemeimg;
     public Sprite pandorathemeimg;
@@ -184,7 +184,7 @@ public class LevelComplete : MonoBehaviour
     {
         // Re-enables the double-reward offer for this completion; OnApplicationFocus reads the
         // flag.
-        _isplayeed = false;
+        _isplayed = false;
         LCPage.SetActive(true);
         RVehicleStarter.obj.mobilecontrols.SetActive(false);
         if (AdsManager.Instance)
@@ -233,7 +233,7 @@ public class LevelComplete : MonoBehaviour
     /// </summary>
     void OnApplicationFocus()
     {
-        if (_isplayeed)
+        if (_isplayed)
         {
             doublereward.interactable = false;
         }
@@ -370,7 +370,7 @@ public class LevelComplete : MonoBehaviour
         AdsManager.Instance.ShowRewardedVideo(RewardType.DoubleReward);
         // Set when the video is requested rather than when it finishes, so skipping the video
         // still locks the button on the next focus.
-        _isplayeed = true;
+        _isplayed = true;
     }
 
     public void FreeCashClick()
