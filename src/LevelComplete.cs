@@ -507,7 +507,7 @@ public class LevelComplete : MonoBehaviour
     {
         Time.timeScale = 1f;
         ResetVars();
-        UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
     public void pausemoregames()
